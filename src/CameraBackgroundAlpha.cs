@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class CameraBackgroundAlpha : MonoBehaviour {
+
+	void Awake () {
+  
+	}
+  
+    void Update () {
+ 
+	}
+ 
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Removes the door once every child pressure plate is active.
+/// </summary>
+public class DoorScript : MonoBehaviour
+{
+    // Update is called once per frame
+    void Update()
+    {
+        // A door with no PreasurePlate children counts as all plates active and is removed on its
+        // first Update.
+        bool allPreasurePlatesActivated = true;
+        foreach (Transform _doorTransform in transform)
+        {
+            if (_doorTransform.GetComponent<PreasurePlate>() != null)
+            {
+                if (!_doorTransform.GetComponent<PreasurePlate>().activated)
+                {
+                    allPreasurePlatesActivated = false;
+                }
+            }
+        }
+        if (allPreasurePlatesActivated)
+        {
+            Destroy(this.gameObject);
+        }
+    }
+}

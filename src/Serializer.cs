@@ -1,0 +1,36 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+
+public class Serializer
+{
+    public static T Load<T>(string filename) where T : class
+    {
+        if (File.Exists(filename) == true)
+        {
+            try
+            {
+                using (Stream input = File.OpenRead(filename))
+                {
+                    BinaryFormatter formatter = new BinaryFormatter();
+                    T data = formatter.Deserialize(input) as T;
+                    return data;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                Debug.Log(ex.Message);
+            }
+        }
+        return null;
+    }
+
+    public static void Save<T>(string filename, T data) where T : class
+    {
+        using (Stream output = File.OpenWrite(filename))
+        {
+            BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Serialize(output, data);
+        }
+    }
+}
