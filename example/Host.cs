@@ -78,8 +78,6 @@ public class Host
     {
         Console.WriteLine($"-- frame {Engine.frameCount}, scene {Engine.scene}");
         foreach (GameObject go in Engine.Live()) Console.WriteLine(Describe(go));
-        if (PlayerPrefs.HasKey("winner")) Console.WriteLine($"prefs winner={PlayerPrefs.GetInt("winner")}");
-        Console.WriteLine($"prefs winners=[{string.Join(",", PlayerPrefsX.GetIntArray("winners"))}]");
     }
 
     public static string Describe(GameObject go)

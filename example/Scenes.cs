@@ -12,13 +12,14 @@ public static partial class Scenes
 {
     public static void Register()
     {
-        var scenes = new Action[] { StartScreen };
+        var scenes = new Action[] { StartScreen, () => Match(false), WinScreen, () => Match(true) };
         for (int i = 0; i < scenes.Length; i++)
         {
             int index = i;
             Engine.RegisterScene(index, () =>
             {
-                Console.WriteLine($"== scene {index} loaded");
+                string winner = PlayerPrefs.HasKey("winner") ? $" winner={PlayerPrefs.GetInt("winner")}" : "";
+                Console.WriteLine($"== scene {index} loaded, saved{winner} winners=[{string.Join(",", PlayerPrefsX.GetIntArray("winners"))}]");
                 scenes[index]();
             });
         }
