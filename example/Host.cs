@@ -12,7 +12,7 @@ public class Host
 {
     public static int Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         var host = new Host(args.Length > 1 ? int.Parse(args[1]) : 0);
         TextReader script = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
         for (string line; (line = script.ReadLine()) != null;) host.Run(line);
@@ -50,9 +50,9 @@ public class Host
         {
             string[] pair = word.Split('=', 2);
             if (pair.Length == 2 && pair[0] == "mouse")
-                Input.mousePosition = new Vector3(float.Parse(pair[1].Split(',')[0]), float.Parse(pair[1].Split(',')[1]));
+                Input.mousePosition = new Vector3(Number(pair[1].Split(',')[0]), Number(pair[1].Split(',')[1]));
             else if (pair.Length == 2 && pair[0] == "click") clicks.Add(pair[1]);
-            else if (pair.Length == 2) Input.SetAxis(pair[0], float.Parse(pair[1]));
+            else if (pair.Length == 2) Input.SetAxis(pair[0], Number(pair[1]));
             else if (!char.IsDigit(word[0]) && Enum.TryParse(word, out KeyCode key)) keys.Add(key);
             else buttons.Add(word);
         }
@@ -64,6 +64,8 @@ public class Host
         }
         if (show) Show();
     }
+
+    static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
     // As the event system would: the Button of a live, active object of that name.
     static void Click(string name)
