@@ -35,17 +35,20 @@ public class MatchTests
     [Fact]
     public void MoneyIsPickedUpStolenThrownAndStored()
     {
-        Match("55 D", "50 A", "30", "25 UpArrow", "12 RightArrow", "20", "KeypadEnter");
+        Host host = Match("55 D");
+        Assert.Equal(1, Player(1).money);
+        Assert.DoesNotContain(Engine.Live(), g => g.name == "Bag" && g.transform.position == new Vector3(-4, 6, 0));
+
+        host.Then("50 A", "30", "25 UpArrow", "12 RightArrow", "20", "KeypadEnter");
         Assert.Equal((0, 1), (Player(1).money, Player(2).money));
         Assert.Equal("1", Get<Text>("Money2").text);
         Assert.Equal("sneaky", Get<AudioSource>("Player2").LastPlayed.name);
 
-        Match("55 D", "50 A", "30", "25 UpArrow", "12 RightArrow", "20", "KeypadEnter", "Keypad3");
+        host.Then("Keypad3");
         Assert.Equal(0, Player(2).money);
-        Vector3 bag = At("MoneyBag(Clone)");
-        Assert.True(bag.x < At("Player2").x - 1);
+        Assert.True(At("MoneyBag(Clone)").x < At("Player2").x - 1);
 
-        Match("55 D", "50 A", "30", "25 UpArrow", "12 RightArrow", "20", "KeypadEnter", "Keypad3", "20 A", "30", "LeftShift");
+        host.Then("20 A", "30", "LeftShift");
         Assert.Null(GameObject.Find("MoneyBag(Clone)"));
         Assert.Equal(0, Player(1).money);
         Assert.Equal("1", Get<Text>("ChestMoney1").text);

@@ -7,7 +7,7 @@ public class StartScreenTests
     [Fact]
     public void EachDeviceClaimsItsSlotAndTheMatchOpensWithTheBindingKept()
     {
-        Scene(0, "Space", "RightArrow", "", "KeypadEnter", "360_XButton_03");
+        Host host = Scene(0, "Space", "RightArrow", "", "KeypadEnter", "360_XButton_03");
 
         Assert.Equal("keyboard", Get<UnityEngine.UI.Image>("Controller2").sprite.name);
         Assert.Equal("2", Get<UnityEngine.UI.Text>("ControllerID2").text);
@@ -15,7 +15,7 @@ public class StartScreenTests
         Assert.False(Shown("Controller4"));
         Assert.Equal(0, Engine.scene);
 
-        Scene(0, ChooseControllers);
+        host.Then("click=Slot4");
 
         Assert.Equal(1, Engine.scene);
         ControllerToPlayerBinding binding = Object.FindObjectOfType<ControllerBindingHolder>().Binding;
