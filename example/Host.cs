@@ -91,7 +91,7 @@ public class Host
                 case Text t: parts.Add(t.enabled ? $"text \"{t.text}\"" : "text off"); break;
                 case Image i:
                     parts.Add(!i.enabled ? "image off" : $"image {i.sprite?.name}"
-                        + (i.fillAmount != 1 ? $" fill {i.fillAmount:F2}" : "") + (i.color.ToString() != Color.white.ToString() ? $" colour {i.color}" : ""));
+                        + (i.fillAmount != 1 ? $" fill {i.fillAmount:F2}" : "") + (!i.color.Equals(Color.white) ? $" colour {i.color}" : ""));
                     break;
                 case SpriteRenderer s:
                     parts.Add($"sprite {s.sprite?.name}" + (s.flipX ? " flipX" : "") + (s.flipY ? " flipY" : "") + (s.color.a != 1 ? $" alpha {s.color.a:F2}" : ""));

@@ -39,7 +39,7 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object =>
-            Engine.Live().SelectMany(g => g.components).OfType<T>().FirstOrDefault(c => c);
+            Engine.LiveComponents<T>().FirstOrDefault(c => c);
 
         /// <summary>Copies the original's game object with its children and components.</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object

@@ -49,7 +49,7 @@ namespace UnityEngine
 
         internal static void Reset() => touching.Clear();
 
-        static List<Collider2D> Colliders() => Engine.Live().SelectMany(g => g.components).OfType<Collider2D>().Where(c => c.enabled).ToList();
+        static List<Collider2D> Colliders() => Engine.LiveComponents<Collider2D>().Where(c => c.enabled).ToList();
 
         /// <summary>The nearest collider on a layer in the mask that the ray meets; one holding the origin is met at once.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -90,14 +90,15 @@ namespace UnityEngine
                     if ((a.isTrigger || b.isTrigger) && !Holds(a.transform, b.transform) && !Holds(b.transform, a.transform) && Overlap(a, b))
                         now.Add((a, b));
                 }
-            foreach ((Collider2D a, Collider2D b) in touching.Where(p => !now.Contains(p)).ToList())
+            var overlapping = new HashSet<(Collider2D, Collider2D)>(now);
+            foreach ((Collider2D a, Collider2D b) in touching.Where(p => !overlapping.Contains(p)))
                 Tell(a, b, "OnTriggerExit2D");
             foreach ((Collider2D a, Collider2D b) in now)
             {
                 if (!touching.Contains((a, b))) Tell(a, b, "OnTriggerEnter2D");
                 Tell(a, b, "OnTriggerStay2D");
             }
-            touching = new HashSet<(Collider2D, Collider2D)>(now);
+            touching = overlapping;
         }
 
         static bool Holds(Transform parent, Transform t)
