@@ -427,6 +427,7 @@ public class Player : MonoBehaviour
                 Instantiate(moneyBag, spawnPos, Quaternion.identity);
             }
             money = 0;
+            moneyText.text = "" + money;
         }
 
     }

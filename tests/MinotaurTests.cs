@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Play;
 
@@ -11,12 +12,14 @@ public class MinotaurTests
     {
         Host host = Scene(1);
         Get<Player>("Player2").money = 2;
+        Get<Player>("Player2").moneyText.text = "2";
         host.Then("300");
         Assert.True(At("Minotaur").x < 7);
         Assert.Equal(false, Get<Animator>("Minotaur").Parameters["AmIIdle"]);
 
         host.Then("800");
         Assert.Equal(0, Get<Player>("Player2").money);
+        Assert.Equal("0", Get<Text>("Money2").text);
         Assert.Equal(new Vector3(0.01f, -3.27f, 0), At("Player2"));
         Vector3[] bags = Engine.Live().Where(g => g.name == "MoneyBag(Clone)").Select(g => g.transform.position).ToArray();
         Assert.Equal(2, bags.Length);
