@@ -34,8 +34,9 @@ public class Host
     /// </summary>
     public void Run(string line)
     {
-        if (line.Contains('#') && line.Split('#')[0].Trim() == "") return;
-        var words = line.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries).ToList();
+        string text = line.Split('#')[0];
+        if (line.Contains('#') && text.Trim() == "") return;
+        var words = text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).ToList();
         int frames = 1;
         if (words.Count > 0 && int.TryParse(words[0], out int count))
         {
