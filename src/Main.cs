@@ -27,8 +27,8 @@ public class Main : MonoBehaviour {
         // The round ends on the frame whose step would bring time to zero or below, so the clock
         // never goes negative.
         if (time - Time.deltaTime <= 0) {
-            // The chest totals are read only once, so money added after time runs out does not
-            // count.
+            // The chest totals are read when time runs out, and again each frame while the top
+            // total is tied, so money stored then can break the tie.
             if (!timeEnded) {
                 timeText.text = "00:00";
                 time = 0;
@@ -43,6 +43,7 @@ public class Main : MonoBehaviour {
 
 
             Tie = CheckForTie(moneyArray);
+            timeEnded = !Tie;
 
             // When the top total is tied, no scene is loaded and this check repeats every frame.
             if (!Tie) {

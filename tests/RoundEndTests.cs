@@ -57,11 +57,16 @@ public class RoundEndTests
     }
 
     [Fact]
-    public void TheTextClockStaysAtZeroOnATie()
+    public void TheTextClockStaysAtZeroOnATieUntilAChestPullsAhead()
     {
-        Round(3, new[] { 2, 0, 2, 0 }).Then("3700");
+        Host host = Round(3, new[] { 2, 0, 2, 0 }).Then("3700");
         Assert.Equal(3, Engine.scene);
         Assert.Equal("00:00", Get<Text>("ClockText").text);
+
+        Get<TreasureChestScript>("Chest3").money = 3;
+        host.Then("");
+        Assert.Equal(1, Engine.scene);
+        Assert.Equal(3, PlayerPrefs.GetInt("winner"));
     }
 
     [Fact]
