@@ -22,9 +22,9 @@ public static class NodeCreator
             Vector3[,] triangleArray = CreateTriangles(navigationMesh); //we need a 2d array for our triangles     
             Node[] nodeArray = CreateNodesFromVertices(navigationMesh, nodeId, triangleArray, _transformArray[i]);//we use tringle array to create nodes from vertices!
 
-            // Keys are exact vectors, while nodes were merged within 0.0001. A vertex that is near
-            // but not equal to a node has no key, and the lookup in FindNodeNeighbours throws.
-            Dictionary<Vector3, Node> nodeDictionary = CreateNodeDictionary(nodeArray);
+            // Keys are exact vectors; a corner merged into a node within 0.0001 is a key for that
+            // node too, so FindNodeNeighbours and PathFinder find it.
+            Dictionary<Vector3, Node> nodeDictionary = CreateNodeDictionary(nodeArray, triangleArray);
 
 
             FindNodeNeighbours(nodeArray, triangleArray, nodeDictionary);
@@ -36,7 +36,7 @@ public static class NodeCreator
         return meshNodesArray;
 
     }
-    private static Dictionary<Vector3, Node> CreateNodeDictionary(Node[] _nodeArray)
+    private static Dictionary<Vector3, Node> CreateNodeDictionary(Node[] _nodeArray, Vector3[,] _triangleArray)
     {
         Dictionary<Vector3, Node> nodeDictionary = new Dictionary<Vector3, Node>();//create a new dictionary
 
@@ -45,6 +45,17 @@ public static class NodeCreator
             // Add throws on a duplicate key; merging in CreateNodesFromVertices keeps keys
             // distinct.
             nodeDictionary.Add(n.Vertex, n);
+
+            foreach (int i in n.TriangleIndexArray)//and with each corner that was merged into it
+            {
+                for (int j = 0; j < 3; j++)
+                {
+                    if (Vector3.Distance(n.Vertex, _triangleArray[i, j]) < 0.0001f)
+                    {
+                        nodeDictionary[_triangleArray[i, j]] = n;
+                    }
+                }
+            }
         }
         return nodeDictionary;//return new dictionary
     }

@@ -88,5 +88,12 @@ public class MinotaurTests
 
         NavMesh(new Vector3(0, 0, -0.5f), Strip, 0, 1, 2);
         Assert.False(finder.FindUnitNavMeshPosition(Vector3.forward, 10, new Vector3(0.9f, 0.2f), mesh, nodes.NodeDictionary, out _));
+
+        // A split corner a hair off its twin is merged into the twin's node, which a unit nearest it is placed on.
+        Vector3[] seam = Strip.ToArray();
+        seam[4] = new Vector3(1, 1.00005f);
+        Transform seamMesh = NavMesh(new Vector3(5, 0), seam, 0, 1, 2, 3, 4, 5, 1, 6, 7, 1, 7, 2);
+        Assert.True(finder.FindUnitNavMeshPosition(Vector3.forward, 10, new Vector3(5.8f, 0.9f), seamMesh, Nodes(seamMesh).NodeDictionary, out node));
+        Assert.Equal(new Vector3(1, 1, 1), node.Vertex);
     }
 }
