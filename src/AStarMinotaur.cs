@@ -36,8 +36,10 @@ public class AStarMinotaur : MonoBehaviour
         allNavMeshes = GameObject.FindGameObjectWithTag("NavMesh").GetComponent<Temp_NevMeshSaver>().allNavMeshes; 
         if (allNavMeshes.Length <= 0)//checking if there is actually any navigation mesh
         {
-            // Destroy only takes effect at the end of the frame, so the rest of Start still runs.
+            // Destroy only takes effect at the end of the frame, so the rest of Start still runs;
+            // disabling keeps Update from running this frame with no mesh to path on.
             Destroy(this);
+            enabled = false;
         }
         
 
@@ -210,7 +212,7 @@ public class AStarMinotaur : MonoBehaviour
 
 
             //erase the path except the node we travel to and the one after it
-            for (int i = 0; i < path.Count; i++)
+            for (int i = path.Count - 1; i >= 0; i--)
             {
                 if (i != NodeToTravelTo && i != NodeToTravelTo + 1)
                 {
