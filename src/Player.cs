@@ -358,7 +358,7 @@ public class Player : MonoBehaviour
         }
 
         // The other player's backpack must sit two levels below its Player.
-        if (other.gameObject.tag == "Backpack" && other.gameObject.GetInstanceID() != backpack.GetInstanceID())
+        if (other.gameObject.tag == "Backpack" && other.gameObject.GetInstanceID() != backpack.gameObject.GetInstanceID())
         {
             // One coin per press, and the steal cooldown is not consulted here.
             if (input.IsStealButtonDown() && other.transform.parent.parent.GetComponent<Player>().money > 0)
