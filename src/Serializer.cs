@@ -27,7 +27,7 @@ public class Serializer
 
     public static void Save<T>(string filename, T data) where T : class
     {
-        using (Stream output = File.OpenWrite(filename))
+        using (Stream output = File.Create(filename))
         {
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Serialize(output, data);
