@@ -70,8 +70,7 @@ public class StartScreenSlot : MonoBehaviour {
 
 	private void CheckForFilledInControllerSprites(){
 		if (controllerSprites.Length >= amountOfControlTypes) {
-			// The loop stops before the last element, so the last sprite is not checked.
-			for (int i = 0; i < controllerSprites.Length - 1; i++) {
+			for (int i = 0; i < controllerSprites.Length; i++) {
 				if (controllerSprites [i] == null) {
 					Debug.LogWarning ("Please fill in the graphics for all control types. Errors will follow.");
 				}
