@@ -119,11 +119,11 @@ public class Player : MonoBehaviour
         Vector2 controlerInputForRotation = input.GetControllerInputV3();
         if (input.ControlType == PlayerControlType.Mouse && input.IsMouseMoveButtonHeld())
         {
-            controlerInputForRotation = new Vector3(controllerInput.x, controllerInput.y);
+            controlerInputForRotation = controllerInput;
         }
 
         Movement(controllerInput);
-        ItemSearch(input.IsStoreInChestButtonDown());
+        StoreMoneyInChest(input.IsStoreInChestButtonDown());
         Rotation(controlerInputForRotation);
         ThrowMoney(input.IsThrowMoneyButtonDown());
         BackPackGrowth();
@@ -204,7 +204,7 @@ public class Player : MonoBehaviour
         backpack.localPosition = newPosition;
     }
 
-    private void ItemSearch(bool storeMoneyInChestButtonDown) {
+    private void StoreMoneyInChest(bool storeMoneyInChestButtonDown) {
         //Collect Treasure Chest Money
         if (money > 0 && storeMoneyInChestButtonDown && Vector3.Distance(transform.position, myTreasureChest.position) < storeMoneyInChestRange) {
             TreasureChestScript treasureChest = myTreasureChest.GetComponent<TreasureChestScript>();
@@ -229,16 +229,16 @@ public class Player : MonoBehaviour
         if (throwMoneyButtonDown && money >= moneyThrowAmount && _hit.collider == null) {
             money -= moneyThrowAmount;
             moneyText.text = "" + money;
-            Transform m = Instantiate(moneyPrefab, backPackRotationCenter.position - backPackRotationCenter.up * dropDistance, Quaternion.identity);
-            var backpackComp = m.GetComponent<BlockPickup>();
+            Transform thrownBag = Instantiate(moneyPrefab, backPackRotationCenter.position - backPackRotationCenter.up * dropDistance, Quaternion.identity);
+            BlockPickup blockPickup = thrownBag.GetComponent<BlockPickup>();
 
-            if (backpackComp == null)
+            if (blockPickup == null)
             {
                 return;
             }
 
             // Stops the thrower from picking the bag straight back up until BlockPickup expires.
-            backpackComp.IDToBlock = id;
+            blockPickup.IDToBlock = id;
         }
     }
 
@@ -285,8 +285,7 @@ public class Player : MonoBehaviour
     }
 
     private Vector3 RoundVector3(Vector3 _input) {
-        _input = new Vector3(Mathf.RoundToInt(_input.x), Mathf.RoundToInt(_input.y), Mathf.RoundToInt(_input.z));
-        return _input;
+        return new Vector3(Mathf.RoundToInt(_input.x), Mathf.RoundToInt(_input.y), Mathf.RoundToInt(_input.z));
     }
 
     /// <summary>
@@ -310,12 +309,10 @@ public class Player : MonoBehaviour
             maxSpeed = maxSpeedNormal;
         }
 
-        float velocityMagAfterDeceleration = velocity.magnitude;
-
         Vector2 dec = (velocity.normalized * deceleration) * Time.deltaTime;
         // Deceleration never reverses direction; when the frame's decrease would exceed the speed,
         // velocity snaps to zero.
-        if (velocityMagAfterDeceleration > dec.magnitude)
+        if (velocity.magnitude > dec.magnitude)
         {
             velocity = velocity - velocity.normalized * deceleration * Time.deltaTime;
         }
@@ -418,13 +415,13 @@ public class Player : MonoBehaviour
 
         if (other.gameObject.tag == "Minotaur")
         {
-            Vector3 spawnPos = transform.position;
+            Vector3 caughtPosition = transform.position;
             // The player is sent to a fixed spawn point, and every coin drops as a bag where it
             // stood.
             transform.position = new Vector3(0.01f, -3.27f, transform.position.z);
             for (int i = 0; i < money; i++)
             {
-                Instantiate(moneyBag, spawnPos, Quaternion.identity);
+                Instantiate(moneyBag, caughtPosition, Quaternion.identity);
             }
             money = 0;
             moneyText.text = "" + money;
