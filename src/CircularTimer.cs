@@ -149,20 +149,20 @@ public class CircularTimer : MonoBehaviour {
         bool didTie = false;
         // Starts at -1 so that a chest holding 0 still beats it.
         float highestMoney = -1;
-        int highestX = -1;
+        int highestMoneyID = -1;
 
         //Find Player with highest money
         for (int i = 0; i < _treasureChestMoneys.Length; i++) {
             if (_treasureChestMoneys[i] > highestMoney) {
                 highestMoney = _treasureChestMoneys[i];
-                highestX = i;
+                highestMoneyID = i;
             }
         }
-        _playersThatWon.Add(highestX);
+        _playersThatWon.Add(highestMoneyID);
 
         //Check for ties
         for (int i = 0; i < _treasureChestMoneys.Length; i++) {
-            if (_treasureChestMoneys[i] == highestMoney && i != highestX) {
+            if (_treasureChestMoneys[i] == highestMoney && i != highestMoneyID) {
                 didTie = true;
                 _playersThatWon.Add(i);
             }

@@ -102,19 +102,19 @@ public class Main : MonoBehaviour {
     private bool CheckForTie(float[] _treasureChestMoneys) {
         bool returnTie = false;
         float highestMoney = -1;
-        int highestX = -1;
+        int highestMoneyID = -1;
 
         //Find Player with highest money
         for (int i = 0; i < _treasureChestMoneys.Length; i++) {
             if (_treasureChestMoneys[i] > highestMoney) {
                 highestMoney = _treasureChestMoneys[i];
-                highestX = i;
+                highestMoneyID = i;
             }
         }
 
         //Check for ties
         for (int i = 0; i < _treasureChestMoneys.Length; i++) {
-            if (_treasureChestMoneys[i] == highestMoney && i != highestX) {
+            if (_treasureChestMoneys[i] == highestMoney && i != highestMoneyID) {
                 returnTie = true;
             }
 
