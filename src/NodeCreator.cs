@@ -125,7 +125,7 @@ public static class NodeCreator
                 Vector3 tempVertex = _triangleArray[i, j];
 
                 //prevent duplicated vertices
-                bool uniqueVertex = false;
+                bool duplicateVertex = false;
 
                 // The merge check compares against every earlier node, so the cost grows with the
                 // square of the vertex count.
@@ -135,13 +135,13 @@ public static class NodeCreator
 
                     if (Vector3.Distance(currentVertex, tempVertex) < threshold)//a node already exists for this vertex
                     {
-                        uniqueVertex = true;
+                        duplicateVertex = true;
                     }
                 }
 
-                if (!uniqueVertex)
+                if (!duplicateVertex)
                 {
-                    int [] triangleIndexArray = IsVertexInTriangle(tempVertex, _triangleArray);//the triangles this vertex is part of
+                    int [] triangleIndexArray = FindTrianglesWithVertex(tempVertex, _triangleArray);//the triangles this vertex is part of
                     
                     Node newNode = new Node(tempVertex, _nodeId, triangleIndexArray, _navMesh);
                     nodesList.Add(newNode);
@@ -155,10 +155,10 @@ public static class NodeCreator
         return nodesList.ToArray();
 
     }
-    private static int[] IsVertexInTriangle(Vector3 _vertex, Vector3[,] _triangleArray)//searches all triangles for the vertex
+    private static int[] FindTrianglesWithVertex(Vector3 _vertex, Vector3[,] _triangleArray)//searches all triangles for the vertex
     {
 
-        float distance = 0.0001f;//tolerance for rounding errors when comparing vertices
+        float tolerance = 0.0001f;//for rounding errors when comparing vertices
 
         List<int> triangleIndexList = new List<int>();
 
@@ -166,7 +166,7 @@ public static class NodeCreator
         {
             for (int j = 0; j < 3; j++)
             {
-                if(Vector3.Distance(_vertex, _triangleArray[i,j])< distance)
+                if(Vector3.Distance(_vertex, _triangleArray[i,j])< tolerance)
                 {
                     triangleIndexList.Add(i);
                     
