@@ -36,9 +36,7 @@ public class PathFinder
                 trianglevertices[1] = mesh.vertices[mesh.triangles[hit.triangleIndex * 3 + 1]];
                 trianglevertices[2] = mesh.vertices[mesh.triangles[hit.triangleIndex * 3 + 2]];
 
-                Vector3 hitpoint = hit.point;
-
-                var vertex = ClosestVertexInTriangle(trianglevertices, hitpoint);
+                var vertex = ClosestVertexInTriangle(trianglevertices, hit.point);
 
                 _closestNode = _nodeDictionary[vertex];
 
@@ -86,7 +84,7 @@ public class PathFinder
     /// <para/>-Neighbors need to be populated with the Node infront, behind, to the left and to the right of the current node
     /// <para/>-Neighbors need to have correpsonding Movement Costs to the Nodes around it
     /// </summary>
-    /// <param name="_nodeArray">A list of nodes. Will be used to Calculate the Heuristic Cost and so on. Can be acquired through BuildNodeList</param>
+    /// <param name="_nodeArray">A list of nodes. Will be used to Calculate the Heuristic Cost and so on. Can be acquired through MeshNodes.NodeArray</param>
     /// <param name="_start">The node the algorithm starts pathfinding from</param>
     /// <param name="_goal">The node the algorithm tries to reach</param>
     /// <returns>The path between _start and _goal. This method returns an empty list if no path is found</returns>
@@ -169,19 +167,19 @@ public class PathFinder
     }
 
     /// <summary>
-    /// A method that finds the node with the lowest f-score in the _nodeArray list
+    /// A method that finds the node with the lowest f-score in the _openList list
     /// </summary>
-    /// <param name="_nodeArray">the list of nodes to find the shortest score from</param>
+    /// <param name="_openList">the list of nodes to find the shortest score from</param>
     /// <returns></returns>
-    /// <exception cref="System.ArgumentException">if _nodeArray has no elements in it</exception>
-    private Node FindLowestFScoreNode(List<Node> _nodeArray)
+    /// <exception cref="System.ArgumentException">if _openList has no elements in it</exception>
+    private Node FindLowestFScoreNode(List<Node> _openList)
     {
         float lowestFScoreValue = Mathf.Infinity;
         int bestNodeIndex = -1;
 
-        for (int i = 0; i < _nodeArray.Count; i++)
+        for (int i = 0; i < _openList.Count; i++)
         {
-            Node _node = _nodeArray[i];
+            Node _node = _openList[i];
 
             if (_node.F < lowestFScoreValue)
             {
@@ -195,7 +193,7 @@ public class PathFinder
             throw new System.ArgumentException("FindLowestFScoreNode(): The _opneList list is empty");
         }
 
-        return _nodeArray[bestNodeIndex];
+        return _openList[bestNodeIndex];
     }
 
     /// <summary>
