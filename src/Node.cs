@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Node
 {
-    private int iD;
+    private int id;
 
     private float[] movementCostToNeighbours;
 
@@ -15,7 +15,7 @@ public class Node
     public Node(Vector3 _vertex, int _nodeId, int[] _triangleIndexeArray, Transform _navMesh)
     {
         Vertex = _vertex;
-        iD = _nodeId;
+        id = _nodeId;
 
         // G and F start at infinity so any real path cost is lower.
         resetWeights();
@@ -40,7 +40,7 @@ public class Node
     }
     public int ID
     {
-        get { return iD; }
+        get { return id; }
     }
     public Vector3 TransformedVertex
     {
