@@ -72,19 +72,17 @@ public class AStarMinotaur : MonoBehaviour
         {
             animator.SetBool("AmIIdle", false);
             //if destination not reached  and has not reached end of its path
-            Vector2 myPosition2D = new Vector2(transform.position.x, transform.position.y);
+            Vector2 nextVertex2D = new Vector2(path[NodeToTravelTo].TransformedVertex.x, path[NodeToTravelTo].TransformedVertex.y);
 
-            Vector2 vertex2D = new Vector2(path[NodeToTravelTo].TransformedVertex.x, path[NodeToTravelTo].TransformedVertex.y);
+            Vector2 previousVertex2D = new Vector2(path[NodeToTravelTo - 1].TransformedVertex.x, path[NodeToTravelTo - 1].TransformedVertex.y);
 
-            Vector2 vertex2D0 = new Vector2(path[NodeToTravelTo - 1].TransformedVertex.x, path[NodeToTravelTo - 1].TransformedVertex.y);
-
-            float distance = Vector2.Distance(vertex2D0, vertex2D);
+            float distance = Vector2.Distance(previousVertex2D, nextVertex2D);
             // Interpolation is a 0 to 1 fraction of one segment. Example: speed 2, segment 4
             // units, gives 0.5 per second. A zero-length segment divides by zero.
             Interpolation += speed / distance * Time.deltaTime;
 
             // Only x and y are set, so the z position becomes 0.
-            transform.position = Vector2.Lerp(vertex2D0, vertex2D, Interpolation);
+            transform.position = Vector2.Lerp(previousVertex2D, nextVertex2D, Interpolation);
 
             if (Interpolation >= 1f)//when we have reached the next node
             {
