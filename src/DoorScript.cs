@@ -11,11 +11,11 @@ public class DoorScript : MonoBehaviour
         // A door with no PreasurePlate children counts as all plates active and is removed on its
         // first Update.
         bool allPreasurePlatesActivated = true;
-        foreach (Transform _doorTransform in transform)
+        foreach (Transform child in transform)
         {
-            if (_doorTransform.GetComponent<PreasurePlate>() != null)
+            if (child.GetComponent<PreasurePlate>() != null)
             {
-                if (!_doorTransform.GetComponent<PreasurePlate>().activated)
+                if (!child.GetComponent<PreasurePlate>().activated)
                 {
                     allPreasurePlatesActivated = false;
                 }
