@@ -12,9 +12,9 @@ public class DestroyUiButtons : MonoBehaviour
         // Because the loop always takes index 0, the list is empty when it ends.
         while (UiButtonDisplay.Count > 0)
         {
-            GameObject temp = UiButtonDisplay[0];
+            GameObject uiButton = UiButtonDisplay[0];
             UiButtonDisplay.RemoveAt(0);
-            Destroy(temp);
+            Destroy(uiButton);
             Destroy(this);
         }
     }

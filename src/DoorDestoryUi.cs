@@ -12,9 +12,9 @@ public class DoorDestoryUi : MonoBehaviour
     {
         while (UiButtons.Count > 0)
         {
-            GameObject temp = UiButtons[0];
+            GameObject uiButton = UiButtons[0];
             UiButtons.RemoveAt(0);
-            Destroy(temp);
+            Destroy(uiButton);
         }
     }
 }
