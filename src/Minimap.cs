@@ -45,7 +45,7 @@ public class Minimap : MonoBehaviour {
         // set player icons on the map
         for (int i = 0; i < players.Length; i++) {
             // Depth is dropped, and each icon takes the same index in playerIcons as its player.
-            Vector2 diff = (Vector2)(players[i].position - centerMap.position);
+            Vector2 diff = players[i].position - centerMap.position;
             Vector2 scaled = diff * scaleFactor;
 
             Vector3 newPosition = new Vector3(circularMiniMap.rectTransform.position.x + scaled.x, circularMiniMap.rectTransform.position.y + scaled.y, 0);
