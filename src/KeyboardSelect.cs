@@ -95,8 +95,8 @@ public class KeyboardSelect : MonoBehaviour {
 	{
 		// Every entry must be non-null here, and so must the argument, because both are
 		// dereferenced.
-		foreach (Image i in keyboardPositions) {
-			i.enabled = false;
+		foreach (Image position in keyboardPositions) {
+			position.enabled = false;
 		}
 
 		keyboardPosition.enabled = true;

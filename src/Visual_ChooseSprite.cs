@@ -12,19 +12,19 @@ public class Visual_ChooseSprite : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		SpriteRenderer thisSprite = GetComponent<SpriteRenderer> ();
-		if (thisSprite) {
+		SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer> ();
+		if (spriteRenderer) {
 			regular = true;
 			// Random.value is in [0,1], so UCC of 0 never picks UCS and UCC above 1 always does
 			// when UCS is set.
 			if (Random.value < UCC) {
 				if (UCS) {
-					thisSprite.sprite = UCS;
+					spriteRenderer.sprite = UCS;
 					regular = false;
 				}
 			}
 			if (regular) {
-				thisSprite.sprite = possibleSprites [Random.Range (0, possibleSprites.Length)];
+				spriteRenderer.sprite = possibleSprites [Random.Range (0, possibleSprites.Length)];
 			}
 		} else {
 			Debug.LogWarning ("Superfluous script, no SpriteRenderer attached.");
