@@ -7,7 +7,7 @@ public class Temp_NevMeshSaver : MonoBehaviour
     /// <summary>
     /// Make sure to set this on the map itself in the data hiearchy!
     /// <para/>Setting this to someting else can lead to some very wonky behaviour!
-    /// <para/>The first azimuth is the first nav mesh in the hierachy, and it goes on downwards
+    /// <para/>The first element is the first nav mesh in the hierachy, and it goes on downwards
     /// </summary>
     public MeshNodes[] allNavMeshes = new MeshNodes[0];
 
