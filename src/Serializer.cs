@@ -6,15 +6,14 @@ public class Serializer
 {
     public static T Load<T>(string filename) where T : class
     {
-        if (File.Exists(filename) == true)
+        if (File.Exists(filename))
         {
             try
             {
                 using (Stream input = File.OpenRead(filename))
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
-                    T data = formatter.Deserialize(input) as T;
-                    return data;
+                    return formatter.Deserialize(input) as T;
                 }
             }
             catch (System.Exception ex)
