@@ -21,7 +21,7 @@ public class WinScreen : MonoBehaviour
         PlayerPrefsX.SetIntArray("winners", new int[] { });
         for (int i = 0; i < playerWon.Length; i++)
         {
-            playerWon[0] = false;
+            playerWon[i] = false;
         }
         foreach (int w in winners)
         {
